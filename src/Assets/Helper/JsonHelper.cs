@@ -1,0 +1,41 @@
+using UnityEngine;
+
+namespace Assets.Helper
+{
+    /// <summary>
+    /// JsonUtility cannot handle a bare top-level array, so arrays are wrapped in one object with
+    /// an Items field.
+    /// </summary>
+    public static class JsonHelper
+    {
+        /// <summary>
+        /// Expects JSON shaped {"Items":[...]}, and the key must match the Items field name
+        /// exactly.
+        /// </summary>
+        public static T[] FromJson<T>(string json)
+        {
+            Wrapper<T> wrapper = JsonUtility.FromJson<Wrapper<T>>(json);
+            return wrapper.Items;
+        }
+
+        public static string ToJson<T>(T[] array)
+        {
+            Wrapper<T> wrapper = new Wrapper<T>();
+            wrapper.Items = array;
+            return JsonUtility.ToJson(wrapper);
+        }
+
+        public static string ToJson<T>(T[] array, bool prettyPrint)
+        {
+            Wrapper<T> wrapper = new Wrapper<T>();
+            wrapper.Items = array;
+            return JsonUtility.ToJson(wrapper, prettyPrint);
+        }
+
+        [System.Serializable]
+        private class Wrapper<T>
+        {
+            public T[] Items;
+        }
+    }
+}
