@@ -26,7 +26,7 @@ public class Client : MonoBehaviour
     private StreamWriter writer;
     private StreamReader reader;
 
-    Matcher _matcher;
+    DashboardScript _matcher;
     GameScript_Online _Online;
 
     public bool IsConnect = false;
@@ -136,7 +136,7 @@ public class Client : MonoBehaviour
                 break;
             case "Team":
                 {
-                    _matcher = FindObjectOfType(typeof(Matcher)) as Matcher;
+                    _matcher = FindObjectOfType(typeof(DashboardScript)) as DashboardScript;
 
                     list = new List<Player_List>();
 
@@ -187,7 +187,7 @@ public class Client : MonoBehaviour
 
                                 Static_Terms.AssociationId = servedata[4];
                                 // Entry 1 is not shown on the matching screen. A scene without a
-                                // Matcher leaves _matcher null, and this throws.
+                                // DashboardScript leaves _matcher null, and this throws.
                                 _matcher.User1_Name_Matching.text = servedata[2].Split('=')[2];
                                 _matcher.User2_Name_Matching.text = servedata[3].Split('=')[2];
                                 Static_Terms.Go = true;
@@ -286,9 +286,9 @@ public class Client : MonoBehaviour
                     string Server_Client_Id = servedata[5];
                     string Server_AssociationId = servedata[6];
 
-                    // This check compares the CurrentPlayer field with clientName. MoveTo
+                    // The CurrentPlayer field is this player's own colour on its echoes. MoveTo
                     // separately ignores moves carrying this client's id.
-                    if (servedata[1] == clientName)
+                    if (servedata[1] == Static_Terms.LocalPlayer)
                     {
                         //  our player messages will arrive back, so just ignore them
                         return;
@@ -351,7 +351,7 @@ public class Client : MonoBehaviour
 
         try
         {
-            if (ConnectToServer("203.0.113.10", portToConnect))
+            if (ConnectToServer(Static_Terms.Server_Ip, portToConnect))
             {
                 IsConnect = true;
             }

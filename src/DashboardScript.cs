@@ -74,9 +74,11 @@ public class DashboardScript : MonoBehaviour
         {
             CheckNetwork();
         }
-        // Go is cleared on every dashboard load. Otherwise a leftover true would make UpdateTimer
-        // jump straight to Ludo_Online on the next matchmaking.
+        // Go and IsOnline are cleared on every dashboard load. Otherwise a leftover Go would make
+        // UpdateTimer jump straight to Ludo_Online on the next matchmaking, and a leftover IsOnline
+        // would answer the reconnect's WhoAreYou with Iam and queue the player unasked.
         Static_Terms.Go = false;
+        Static_Terms.IsOnline = false;
         TotalCoin.text = Convert.ToString(PlayerPrefs.GetInt("Coin"));
         OnlineWin.text = Convert.ToString(PlayerPrefs.GetInt("OnlineWin"));
         OnlineLose.text = Convert.ToString(PlayerPrefs.GetInt("OnlineLose"));
@@ -105,6 +107,7 @@ public class DashboardScript : MonoBehaviour
         {
             User_name.text = (PlayerPrefs.GetString("User_Name")).ToString();
             Static_Terms.User_Name = (PlayerPrefs.GetString("User_Name")).ToString();
+            Static_Terms.client_Id = PlayerPrefs.GetString("client_Id");
         }
         else
         {
@@ -603,7 +606,7 @@ public class DashboardScript : MonoBehaviour
             {
                 if (!IsServerAccessable)
                 {
-                    socket.Connect("192.168.1.22", 9873);
+                    socket.Connect(Static_Terms.Server_Ip, 9873);
                     _client.ConnectToServerButton();
                     IsServerAccessable = true;
                 }
@@ -718,7 +721,7 @@ public class DashboardScript : MonoBehaviour
             {
                 time -= Time.deltaTime;
                 var minutes = Mathf.Floor(time / 60).ToString("00");
-                var seconds = (time % 60).ToString("00");
+                var seconds = Mathf.Floor(time % 60).ToString("00");
                 //Display the minutes and seconds in the text in the format
                 if (minutes == "00" && seconds == "00")
                 {

@@ -37,5 +37,6 @@ namespace Assets.Models
         /// Ends in a slash, so relative paths joined to it need no leading slash.
         /// </summary>
         public static string Url= "http://ludo.example/api/";
+        public static string Server_Ip = System.Environment.GetEnvironmentVariable("LUDO_SERVER_IP") ?? "203.0.113.10";
     }
 }
