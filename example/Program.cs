@@ -59,7 +59,7 @@ static class Program
                     Application.Quit();
                 }
             }
-            Thread.Sleep(16);
+            Thread.Sleep((int)Math.Max(0, frame * 1000L / 60 - clock.ElapsedMilliseconds));
         }
     }
 
@@ -73,8 +73,8 @@ static class Program
                 script.GetType().GetMethod(words[1], Type.EmptyTypes).Invoke(script, null);
                 break;
             case "type":
-                FieldInfo field = Scripts().Select(s => s.GetType().GetField(words[1])).First(f => f?.FieldType == typeof(InputField));
-                ((InputField)field.GetValue(Scripts().First(s => s.GetType() == field.DeclaringType))).text = words.Length > 2 ? words[2] : "";
+                MonoBehaviour owner = Scripts().First(s => s.GetType().GetField(words[1])?.FieldType == typeof(InputField));
+                ((InputField)owner.GetType().GetField(words[1]).GetValue(owner)).text = words.Length > 2 ? words[2] : "";
                 break;
             case "key":
                 Player.Key = Enum.Parse<KeyCode>(words[1]);

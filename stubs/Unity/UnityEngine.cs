@@ -200,7 +200,7 @@ namespace UnityEngine
             {
                 if (Invokes.Contains(repeat))
                 {
-                    repeat.Next = Now + repeat.Rate;
+                    repeat.Next += repeat.Rate;
                     Call(repeat.Owner, repeat.Method);
                 }
             }
