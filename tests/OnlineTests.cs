@@ -6,20 +6,26 @@ using Xunit;
 
 public class OnlineTests
 {
+    // The Dashboard with 1000 coins, its Client connected to the test's server.
+    static DashboardScript Dashboard(Server server)
+    {
+        Game.Start("Dashboard", coins: 1000);
+        server.Accept();
+        return Game.Find<DashboardScript>();
+    }
+
     [Fact]
     public void Start_ConnectsTheClient_WhoAreYouIsAnsweredOnlyOnline_AndQuitClosesTheSocket()
     {
         using Server server = new Server();
         // As an online game leaves it.
         Static_Terms.IsOnline = true;
-        Game.Start("Dashboard", coins: 1000);
-        server.Accept();
+        DashboardScript dashboard = Dashboard(server);
         Assert.True(Game.Find<Client>().IsConnect);
 
         server.Send("WhoAreYou");
         Assert.True(server.Silent);
 
-        DashboardScript dashboard = Game.Find<DashboardScript>();
         dashboard.Online_Multiplayer();
         dashboard.two_player();
         server.Accept();
@@ -39,8 +45,7 @@ public class OnlineTests
     public void RandomMatch_CountsDown_AndTeamSetsThePlayers_AndLoadsLudoOnline()
     {
         using Server server = new Server();
-        Game.Start("Dashboard", coins: 1000);
-        DashboardScript dashboard = Game.Find<DashboardScript>();
+        DashboardScript dashboard = Dashboard(server);
         dashboard.Online_Multiplayer();
         dashboard.three_player();
         server.Accept();
@@ -61,10 +66,7 @@ public class OnlineTests
     public void Back_Button_ClosesTheSocket_AndSendWhileDisconnectedSendsNothing()
     {
         using Server server = new Server();
-        Game.Start("Dashboard", coins: 1000);
-        server.Accept();
-
-        Game.Find<DashboardScript>().Back_Button();
+        Dashboard(server).Back_Button();
         Game.Find<Client>().Send("Friends|1|1");
 
         Assert.Null(server.Read());
@@ -74,8 +76,7 @@ public class OnlineTests
     public void Friends_CreateAndJoinLobby_SendTheCode_ANonNumberSendsNothing()
     {
         using Server server = new Server();
-        Game.Start("Dashboard", coins: 1000);
-        DashboardScript dashboard = Game.Find<DashboardScript>();
+        DashboardScript dashboard = Dashboard(server);
         dashboard.Friends_Multiplayer();
         server.Accept();
 
@@ -95,8 +96,7 @@ public class OnlineTests
     // The online game scene, as Team would load it, with the Client connected.
     static GameScript_Online Online(Server server, string local)
     {
-        Game.Start("Dashboard", coins: 1000);
-        server.Accept();
+        Dashboard(server);
         Static_Terms.Player_Count = 2;
         Static_Terms.LocalPlayer = local;
         Static_Terms.AssociationId = "7";
