@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.Linq;
 using System.Globalization;
+using System.Text;
 using Assets.Models;
 
 /// <summary>
@@ -25,6 +26,7 @@ public class Client : MonoBehaviour
     private NetworkStream stream;
     private StreamWriter writer;
     private StreamReader reader;
+    private readonly List<byte> received = new List<byte>();
 
     DashboardScript _matcher;
     GameScript_Online _Online;
@@ -55,11 +57,20 @@ public class Client : MonoBehaviour
         // Failures are only logged; socketReady stays false and false is returned.
         try
         {
-            // Connects synchronously, so the frame waits until the connection succeeds or fails.
-            socket = new TcpClient(host, port);
+            // Connects synchronously, so the frame waits until the connection succeeds or fails,
+            // or for 2 seconds at most when the server does not answer.
+            socket = new TcpClient();
+            IAsyncResult connecting = socket.BeginConnect(host, port, null, null);
+            if (!connecting.AsyncWaitHandle.WaitOne(2000))
+            {
+                socket.Close();
+                throw new SocketException((int)SocketError.TimedOut);
+            }
+            socket.EndConnect(connecting);
             stream = socket.GetStream();
             writer = new StreamWriter(stream);
             reader = new StreamReader(stream);
+            received.Clear();
 
             socketReady = true;
 
@@ -81,14 +92,21 @@ public class Client : MonoBehaviour
     {
         if (socketReady)
         {
-            // ReadLine runs only when bytes are waiting, so an idle socket does not stall the
-            // frame. At most one line is handled per frame.
-            if (stream.DataAvailable)
+            // Only the bytes already waiting are read, so an idle socket or a partial line does
+            // not stall the frame. At most one whole line is handled per frame; the rest waits
+            // in received for the next frames.
+            while (stream.DataAvailable)
             {
-                string data = reader.ReadLine();
+                byte[] bytes = new byte[1024];
+                received.AddRange(bytes.Take(stream.Read(bytes, 0, bytes.Length)));
+            }
 
-                if (data != null)
-                    OnIncomingData(data);
+            int end = received.IndexOf((byte)'\n');
+            if (end >= 0)
+            {
+                string data = Encoding.UTF8.GetString(received.GetRange(0, end).ToArray()).TrimEnd('\r');
+                received.RemoveRange(0, end + 1);
+                OnIncomingData(data);
             }
         }
     }
@@ -421,8 +439,8 @@ public class Client : MonoBehaviour
                 break;
         }
 
-        // A DiceNumber of 0 passes the turn to NextPlayer and resets the dice instead of moving a
-        // piece.
+        // A DiceNumber of 0 passes the turn to NextPlayer and resets the dice after 2 seconds,
+        // instead of moving a piece.
         if (DiceNumber != 0)
         {
             // Only moves from another client in the same association are replayed. PinPoint 1 to 4
@@ -511,14 +529,14 @@ public class Client : MonoBehaviour
         }
         else
         {
-            StartCoroutine(wait());
-            _Online.playerTurn = NextPlayer;
-            _Online.InitializeDice();
+            StartCoroutine(wait(NextPlayer));
         }
     }
 
-    IEnumerator wait()
+    IEnumerator wait(string NextPlayer)
     {
         yield return new WaitForSeconds(2.0f);
+        _Online.playerTurn = NextPlayer;
+        _Online.InitializeDice();
     }
 }

@@ -606,7 +606,11 @@ public class DashboardScript : MonoBehaviour
             {
                 if (!IsServerAccessable)
                 {
-                    socket.Connect(Static_Terms.Server_Ip, 9873);
+                    // A server that does not answer in 2 seconds counts as a socket error.
+                    IAsyncResult connecting = socket.BeginConnect(Static_Terms.Server_Ip, 9873, null, null);
+                    if (!connecting.AsyncWaitHandle.WaitOne(2000))
+                        throw new SocketException((int)SocketError.TimedOut);
+                    socket.EndConnect(connecting);
                     _client.ConnectToServerButton();
                     IsServerAccessable = true;
                 }
@@ -706,7 +710,9 @@ public class DashboardScript : MonoBehaviour
             // "01:15".
             time = 120;
             timerText.text = "00:00";
-            // UpdateTimer repeats about 60 times a second, with no initial delay.
+            // UpdateTimer repeats about 60 times a second, with no initial delay. An earlier
+            // countdown is cancelled first, so only one runs.
+            CancelInvoke();
             InvokeRepeating("UpdateTimer", 0f, 0.01667f);
         }
     }
@@ -727,6 +733,7 @@ public class DashboardScript : MonoBehaviour
                 {
                     SoundManagerScript.buttonAudioSource.Play();
                     Matching.SetActive(false);
+                    CancelInvoke();
                 }
                 else
                 {

@@ -17,6 +17,8 @@ public class HelperTests
         Assert.Equal(0, Winning_Amount.User(4, 250, 3));
         Assert.Equal(1, Winning_Amount.GetPossition("b", "a,b,c"));
         Assert.Equal(0, Winning_Amount.GetPossition("a", "a"));
+        Assert.Equal(-1, Winning_Amount.GetPossition("d", "a,b,c"));
+        Assert.Equal(-1, Winning_Amount.GetPossition("b", "a"));
     }
 
     [Fact]
@@ -59,6 +61,7 @@ public class HelperTests
         Assert.All(rows, row => Assert.Equal(rows.IndexOf(row), row.Id));
         Assert.Equal(0, Board_Position_Mapping.Mapping_List()[0].Red);
         Assert.Equal(new[] { 0, 8, 13, 21, 26, 35, 40, 46 }, rows.Where(row => row.IsStar).Select(row => row.Id));
+        Assert.Equal(Enumerable.Range(1, 12), rows.Skip(39).Select(row => row.Blue));
     }
 
     [Fact]

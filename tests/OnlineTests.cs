@@ -1,5 +1,10 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using Assets.Models;
 using UnityEngine;
 using Xunit;
@@ -42,6 +47,31 @@ public class OnlineTests
     }
 
     [Fact]
+    public void AServerThatDoesNotAnswer_HoldsStartAndMatchingTwoSecondsAtMost()
+    {
+        // A listener that never accepts, with its queue full, leaves further connects unanswered.
+        using TcpListener listener = new TcpListener(IPAddress.Loopback, 9873);
+        listener.Start(0);
+        TcpClient[] queued = { new TcpClient(), new TcpClient(), new TcpClient() };
+        foreach (TcpClient client in queued)
+        {
+            client.ConnectAsync(IPAddress.Loopback, 9873);
+        }
+        Stopwatch clock = Stopwatch.StartNew();
+
+        Game.Start("Dashboard", coins: 1000);
+        Game.Find<DashboardScript>().Online_Multiplayer();
+        Game.Find<DashboardScript>().two_player();
+
+        Assert.True(clock.Elapsed < TimeSpan.FromSeconds(10));
+        Assert.False(Game.Find<Client>().IsConnect);
+        foreach (TcpClient client in queued)
+        {
+            client.Dispose();
+        }
+    }
+
+    [Fact]
     public void RandomMatch_CountsDown_AndTeamSetsThePlayers_AndLoadsLudoOnline()
     {
         using Server server = new Server();
@@ -52,6 +82,13 @@ public class OnlineTests
         Game.Frames(3);
         Assert.True(dashboard.Matching.activeSelf);
         Assert.Matches("^0[12]:[0-5][0-9]$", dashboard.timerText.text);
+        // Matching again after Back_Button counts down once, not twice, a frame.
+        dashboard.Back_Button();
+        dashboard.three_player();
+        server.Accept();
+        Thread.Sleep(1200);
+        Game.Frames(1);
+        Assert.Equal("01:58", dashboard.timerText.text);
 
         server.Send("Team|2=RED=Bob|1=GREEN=Ann|3=YELLOW=Cy|9");
 
@@ -114,10 +151,12 @@ public class OnlineTests
         using Server server = new Server();
         GameScript_Online game = Online(server, "GREEN");
 
-        server.Send("UnitMoved|RED|RED|6|1|2|7");
-        Assert.Equal(1, game.redPlayer_Steps[0]);
+        // Two moves in one write.
+        server.Send("UnitMoved|RED|RED|6|1|2|7\nUnitMoved|RED|RED|6|1|2|7");
+        Assert.Equal(7, game.redPlayer_Steps[0]);
         Assert.Equal("RED", game.playerTurn);
         server.Send("UnitMoved|RED|GREEN|0|0|2|7");
+        Game.Seconds(2.1);
         Assert.Equal("GREEN", game.playerTurn);
 
         server.Send("UnitMoved|GREEN|RED|6|1|1|7");

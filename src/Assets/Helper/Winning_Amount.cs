@@ -77,7 +77,7 @@ namespace Assets.Helper
         /// <summary>
         /// Winner lists names in finishing order, separated by commas: "a,b,c" with Player "b"
         /// gives 1. Names must match exactly, since spaces are not trimmed. A single name without a
-        /// comma gives 0.
+        /// comma gives 0. A Player not in the list gives -1, a place that User pays nothing.
         /// </summary>
         public static int GetPossition(string Player,string Winner)
         {
@@ -90,11 +90,11 @@ namespace Assets.Helper
                 {
                     possition.Add(i, Player_Order[i]);
                 }
-                Possition = possition.Where(i => i.Value == Player).FirstOrDefault().Key;
+                Possition = possition.Where(i => i.Value == Player).Select(i => i.Key).DefaultIfEmpty(-1).First();
             }
             else
             {
-                Possition = 0;
+                Possition = Winner == Player ? 0 : -1;
             }
             return Possition;
         }
