@@ -103,10 +103,10 @@ public class DashboardScript : MonoBehaviour
         SoundManagerScript.dashboardAudioSource.Play();
         Local_Multiplayer_Panel.SetActive(false);
         Player_Name_Canvas.SetActive(false);
-        if (!string.IsNullOrEmpty((PlayerPrefs.GetString("User_Name")).ToString()))
+        if (!string.IsNullOrEmpty(PlayerPrefs.GetString("User_Name")))
         {
-            User_name.text = (PlayerPrefs.GetString("User_Name")).ToString();
-            Static_Terms.User_Name = (PlayerPrefs.GetString("User_Name")).ToString();
+            User_name.text = PlayerPrefs.GetString("User_Name");
+            Static_Terms.User_Name = PlayerPrefs.GetString("User_Name");
             Static_Terms.client_Id = PlayerPrefs.GetString("client_Id");
         }
         else
@@ -124,8 +124,7 @@ public class DashboardScript : MonoBehaviour
             yield return www;
             if (www.bytes != null)
             {
-                Texture2D t = www.textureNonReadable;
-                User_Image.texture = t;
+                User_Image.texture = www.textureNonReadable;
             }
         }
     }
@@ -769,8 +768,7 @@ public class DashboardScript : MonoBehaviour
     {
         // The Client is looked up again here instead of reusing the reference found in Start.
         _client = FindObjectOfType(typeof(Client)) as Client;
-        var connectionId = VerificationCode.text;
-        _client.SendMove_PlayWithFriends(connectionId);
+        _client.SendMove_PlayWithFriends(VerificationCode.text);
     }
 
     // For chack lobby is available for joining or not.
