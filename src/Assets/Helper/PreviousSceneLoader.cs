@@ -25,9 +25,9 @@ namespace Assets.Helper
             previousScenes.Add(SceneManager.GetActiveScene().name);
         }
 
-        //
-        // Summary:
-        //     Load Scene
+        /// <summary>
+        /// Loads the last scene added, and takes it off the list.
+        /// </summary>
         public void LoadPreviousScene()
         {
             string currentSceneName = string.Empty;
